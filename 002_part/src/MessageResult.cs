@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MessageResult
+{
+    public string message;
+    public string status;
+}

@@ -1,0 +1,18 @@
+using FileBrowser;
+using System.Security.Cryptography;
+using UnityEngine;
+
+public class TestCompression : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
