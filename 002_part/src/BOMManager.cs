@@ -1,4 +1,3 @@
-using EasyUI.PickerWheelUI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using FileBrowser;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using static LanlaRex.PickerEventListener;
 
 public static class Helper
 {

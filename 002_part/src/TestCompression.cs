@@ -1,4 +1,3 @@
-using FileBrowser;
 using System.Security.Cryptography;
 using UnityEngine;
 

@@ -1,0 +1,8 @@
+namespace LanlaRex
+{
+    public enum FileBrowserOpenOptions
+    {
+        Load,
+        Save
+    }
+}

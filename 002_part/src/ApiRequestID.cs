@@ -1,0 +1,7 @@
+public enum ApiRequestID
+{
+    GET,
+    POST,
+    PATCH,
+    DELETE
+}

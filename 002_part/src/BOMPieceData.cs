@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BOMPieceData
+{
+    public string pieceCode;
+    public int quantity;
+    public Sprite pieceImage;
+}
