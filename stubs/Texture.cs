@@ -94,7 +94,6 @@ namespace UnityEngine
 
     public struct WebCamDevice
     {
-        public string name;
     }
 
     /// <summary>
@@ -102,7 +101,7 @@ namespace UnityEngine
     /// </summary>
     public class WebCamTexture : Texture
     {
-        public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "Camera" } };
+        public static WebCamDevice[] devices => new WebCamDevice[1];
         public bool videoVerticallyMirrored => false;
         public int videoRotationAngle => 0;
 
