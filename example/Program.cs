@@ -127,10 +127,11 @@ public static class Program
         }));
         Console.WriteLine("  boxes: " + Join(inv.rawImage.transform, t =>
         {
-            RectTransform r = (RectTransform)t;
             if (!t.gameObject.activeSelf)
                 return "hidden";
-            return $"{t.GetComponent<PredictionRectPrefab>().prediction.name} at ({r.anchoredPosition.x},{r.anchoredPosition.y}) size {r.sizeDelta.x}x{r.sizeDelta.y}{(t.GetComponent<PredictionRectPrefab>().selectedHighlight.activeSelf ? " selected" : "")}";
+            RectTransform r = (RectTransform)t;
+            PredictionRectPrefab box = t.GetComponent<PredictionRectPrefab>();
+            return $"{box.prediction.name} at ({r.anchoredPosition.x},{r.anchoredPosition.y}) size {r.sizeDelta.x}x{r.sizeDelta.y}{(box.selectedHighlight.activeSelf ? " selected" : "")}";
         }));
         if (scene.popup.panel.activeSelf)
             Console.WriteLine($"Popup: {scene.popup.titleText.text}: {scene.popup.messageText.text} "

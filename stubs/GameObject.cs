@@ -26,8 +26,8 @@ namespace UnityEngine
             T component = new T();
             component.gameObject = this;
             components.Add(component);
-            if (activeInHierarchy)
-                Wake(new List<MonoBehaviour> { component as MonoBehaviour });
+            if (activeInHierarchy && component is MonoBehaviour behaviour)
+                Wake(new List<MonoBehaviour> { behaviour });
             return component;
         }
 
@@ -67,8 +67,6 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in behaviours)
             {
-                if (b == null)
-                    continue;
                 if (!b.awoken)
                 {
                     b.awoken = true;
@@ -78,7 +76,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours)
             {
-                if (b != null && !b.started)
+                if (!b.started)
                 {
                     b.started = true;
                     Send(b, "Start");
