@@ -17,6 +17,13 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
 
+        /// <summary>
+        /// The stand-in holds no native memory, so there is nothing to free.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+        }
+
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             T copy = Instantiate(original, parent);

@@ -16,7 +16,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
-        public static string persistentDataPath => System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "part");
+        public static string persistentDataPath => System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "part")).FullName;
     }
 
     /// <summary>

@@ -111,9 +111,15 @@ namespace UnityEngine
             height = 480;
         }
 
-        public void Play()
-        {
-        }
+        bool playing;
+
+        /// <summary>
+        /// The blank frame is there as soon as the camera plays.
+        /// </summary>
+        public bool didUpdateThisFrame => playing;
+
+        public void Play() => playing = true;
+        public void Stop() => playing = false;
 
         public Color[] GetPixels() => new Color[width * height];
     }

@@ -74,7 +74,7 @@ public class ThumbnailTests
     public void WebcamPhotoIsWrittenAsPngOfFrameSize()
     {
         using Scene scene = new Scene();
-        string photo = "C:\\Users\\Sam\\Desktop\\photo.png";
+        string photo = Path.Combine(Application.persistentDataPath, "photo.png");
         File.Delete(photo);
 
         GetCam getCam = scene.OpenCamera();

@@ -11,9 +11,10 @@ public class GetCam : MonoBehaviour
     public RawImage display;
     public AspectRatioFitter fit;
 
-    string your_path = "C:\\Users\\Sam\\Desktop";
+    string your_path;
     public void Start()
     { //Am going to detect my web cam
+        your_path = Application.persistentDataPath;
 
         if (WebCamTexture.devices.Length ==0)
         {
@@ -60,7 +61,9 @@ public class GetCam : MonoBehaviour
 
     IEnumerator TakePhoto()
     { //Start the Coroutine
-
+        // Until the camera's first frame arrives it has no picture to copy.
+        while (!webCam.didUpdateThisFrame)
+            yield return null;
         yield return new WaitForEndOfFrame(); // I am going to wait for all Gui to finish drawing
         Texture2D photo = new Texture2D(webCam.width, webCam.height); // I am going to create a new tecture
         photo.SetPixels(webCam.GetPixels());// Inside my texture its going to take my web cam image GUID to set the photo
@@ -68,7 +71,8 @@ public class GetCam : MonoBehaviour
 
         //Now I want to encode that Image to a PNG image
         byte[] bytes = photo.EncodeToPNG();
-        File.WriteAllBytes(your_path + "\\photo.png", bytes);
+        Destroy(photo);
+        File.WriteAllBytes(Path.Combine(your_path, "photo.png"), bytes);
     }
 
 }
