@@ -30,6 +30,10 @@ public class ThumbnailTests
 
         Sprite preview = scene.thumbnails.content.GetChild(0).GetComponent<Thumbnail>().myPreview.sprite;
         Assert.Equal((200, 200), (preview.texture.width, preview.texture.height));
+
+        Thumbnail shot = Object.Instantiate(scene.thumbnails.thumbnailPrefab, scene.thumbnails.content).GetComponent<Thumbnail>();
+        shot.Init(new Texture2D(4, 2), ImageOrientation.invertedHorizontal);
+        Assert.Equal((2, 4), (scene.thumbnails.imagesData[3].originalTexture.width, scene.thumbnails.imagesData[3].originalTexture.height));
     }
 
     [Fact]

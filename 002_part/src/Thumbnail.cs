@@ -31,7 +31,7 @@ public class Thumbnail : MonoBehaviour
         myToggle.group = transform.parent.GetComponent<ToggleGroup>();
         myToggle.isOn = transform.GetSiblingIndex() == 0 ? true : false;
 
-        SetThumbnailImage(new List<object>() { texture, ImageOrientation.normal, "test.jpg" });
+        SetThumbnailImage(new List<object>() { texture, _rotation, "test.jpg" });
     }
 
     /// <summary>
