@@ -72,11 +72,12 @@ namespace LanlaRex
                 Debug.Log("android.permission.MANAGE_EXTERNAL_STORAGE is ok");
             }
 
-            // Prepends a slash to the asset field itself, so each further call adds another;
-            // "Saves" becomes "/Saves", then "//Saves".
+            // A slash goes before the folder name; the asset field itself stays as it is, so
+            // "Saves" gives "/Saves" on every call.
+            string folder = customFolder;
             if (!String.IsNullOrEmpty(customFolder))
             {
-                customFolder = "/" + customFolder;
+                folder = "/" + customFolder;
             }
             
             
@@ -86,18 +87,18 @@ namespace LanlaRex
                 case 1 :
                 {
                     // Get document folder
-                    CreateFolder(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + customFolder);
+                    CreateFolder(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + folder);
                     break;
                 }
                 case 2 :
                 {
                     // Get desktop
-                    CreateFolder(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + customFolder);
+                    CreateFolder(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + folder);
                     break;
                 }
                 case 3 :
                 {
-                    CreateFolder(Application.persistentDataPath + customFolder);
+                    CreateFolder(Application.persistentDataPath + folder);
                     break;
                 }
                 case 4 :
@@ -109,7 +110,7 @@ namespace LanlaRex
                         Application.persistentDataPath.Substring(0,
                             Application.persistentDataPath.IndexOf("/Android",System.StringComparison.Ordinal));
                     
-                    CreateFolder(customPath + customFolder);
+                    CreateFolder(customPath + folder);
                     break;
                 }
             }
