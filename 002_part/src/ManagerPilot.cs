@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using CameraShot;
@@ -15,15 +16,23 @@ public class ManagerPilot : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies the default camera's frame into a texture and hands it to the thumbnails.
+    /// Copies the default camera's first frame into a texture and hands it to the thumbnails.
     /// </summary>
     public void CaptureImage()
     {
+        StartCoroutine(Capture());
+    }
+
+    IEnumerator Capture()
+    {
         WebCamTexture webCam = new WebCamTexture();
         webCam.Play();
+        while (!webCam.didUpdateThisFrame)
+            yield return null;
         Texture2D photo = new Texture2D(webCam.width, webCam.height);
         photo.SetPixels(webCam.GetPixels());
         photo.Apply();
+        webCam.Stop();
 
         if (OnCaptureImage != null)
             OnCaptureImage(photo, ImageOrientation.normal);
