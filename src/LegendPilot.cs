@@ -129,7 +129,7 @@ public class LegendPilot : MonoBehaviour
     {
         string refImageName = inv.referenceImageData.fileName;
         // Throws if the dropdown index is outside the models list.
-        string modelName = piecesDataset.models[value].key;
+        string modelKey = piecesDataset.models[value].key;
         // With no data the old boxes and list entries are left on screen and no check is
         // triggered.
         if (piecesDataset.data.Count > 0)
@@ -145,7 +145,7 @@ public class LegendPilot : MonoBehaviour
             foreach (Datum dat in piecesDataset.data)
             {
                 // If several entries match image and model, the last one in the list wins.
-                if (dat.imageName.Trim() == refImageName.Trim() && dat.modelKey.Trim() == modelName.Trim())
+                if (dat.imageName.Trim() == refImageName.Trim() && dat.modelKey.Trim() == modelKey.Trim())
                 {
                     d = dat;
                 }

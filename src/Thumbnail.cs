@@ -63,8 +63,8 @@ public class Thumbnail : MonoBehaviour
         Inventory.instance.thumbnailsPanel.UpdateImageData(new ThumbnailData(path, texture, _rotation));
 
         // Only the preview is cut down to 200 by 200.
-        Texture2D originalTexture = Helper.ResampleAndCrop(texture, 200, 200);
-        Sprite sprite = Sprite.Create(originalTexture, new Rect(0, 0, originalTexture.width, originalTexture.height), new Vector2(0.5f, 0.5f));
+        Texture2D previewTexture = Helper.ResampleAndCrop(texture, 200, 200);
+        Sprite sprite = Sprite.Create(previewTexture, new Rect(0, 0, previewTexture.width, previewTexture.height), new Vector2(0.5f, 0.5f));
         myPreview.sprite = sprite;
     }
 
