@@ -22,7 +22,6 @@ public class GetCam : MonoBehaviour
 
             return;
         }
-        WebCamDevice divices = WebCamTexture.devices[0];
         // Opens the default camera. The devices array is used only for the empty check above.
         webCam = new WebCamTexture();
         webCam.Play();
@@ -40,7 +39,7 @@ public class GetCam : MonoBehaviour
 
         // Recomputed every frame because the camera's reported width and height can change after
         // Play starts.
-        float ratio = (float)webCam.width / (float)webCam.height;
+        float ratio = (float)webCam.width / webCam.height;
         fit.aspectRatio = ratio;
         // A vertically mirrored feed is flipped back by scaling Y by -1.
         float scaleY = webCam.videoVerticallyMirrored ? -1f : 1f;

@@ -27,9 +27,7 @@ public static class Helper
     /// </summary>
     public static IEnumerator ApiRequestForm(WWWForm form, string uploadURL, Action<List<object>> callbackOnFinish, List<object> passData=null, Action<float> callbackOnProgress = null)
     {       
-        UnityWebRequest www = new UnityWebRequest();
-
-        www = UnityWebRequest.Post(uploadURL, form);
+        UnityWebRequest www = UnityWebRequest.Post(uploadURL, form);
         www.url = www.url.Replace("%E2%80%8B", "");
 
         if (Application.isEditor)
@@ -238,7 +236,7 @@ public static class Helper
                 var f = new Vector2(Mathf.Repeat(p.x, 1f), Mathf.Repeat(p.y, 1f));
                 // Bilinear blend, first along y and then along x, weighted by the fractional part
                 // f.
-                newData[x + y * targetWidth] = (Color32)Color.Lerp(Color.Lerp(c00, c01, f.y), Color.Lerp(c10, c11, f.y), f.x);
+                newData[x + y * targetWidth] = Color.Lerp(Color.Lerp(c00, c01, f.y), Color.Lerp(c10, c11, f.y), f.x);
             }
         }
         var tex = new Texture2D(targetWidth, targetHeight);

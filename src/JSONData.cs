@@ -47,8 +47,7 @@ public class Prediction
         float x = (float)xmin + width/2;
         float y = (float)ymin + height/2;
 
-        Rect r = new Rect(x * photoResolution.x, y * photoResolution.y, width*photoResolution.x, height*photoResolution.y);
-        return r;
+        return new Rect(x * photoResolution.x, y * photoResolution.y, width*photoResolution.x, height*photoResolution.y);
     }
 }
 
